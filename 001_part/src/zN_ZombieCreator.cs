@@ -1,0 +1,32 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ZN_ZombieCreator : MonoBehaviour
+{
+	public float CD;
+	public GameObject[] createThis;
+	public float rndNr;
+	public GameObject[] positions;
+	public GameObject Zombie;
+
+	public ZN_ZombieCreator()
+	{
+		// The first zombie spawns about 1 s in, then one every 3 s.
+		CD = 1;
+	}
+
+	public virtual void Update()
+	{
+		CD -= Time.deltaTime;
+		if (CD < 0)
+		{
+			rndNr = Mathf.Ceil(UnityEngine.Random.value * positions.Length);
+			rndNr -= 1;
+			// The new zombie takes the position and rotation of a randomly chosen spawn point.
+			Zombie = (GameObject)UnityEngine.Object.Instantiate(createThis[0], new Vector3(positions[(int)rndNr].transform.position.x, positions[(int)rndNr].transform.position.y, positions[(int)rndNr].transform.position.z), positions[(int)rndNr].transform.rotation);
+			Zombie.transform.parent = base.transform;
+			CD = 3;
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class PlatformSpecificButton : MonoBehaviour {
+
+    [SerializeField]
+    private bool enableAndroid;
+
+    [SerializeField]
+    private bool enableApple = true;
+
+    void OnEnable()
+    {
+        gameObject.SetActive(enableAndroid);
+    }
+}

@@ -300,26 +300,25 @@ public class UIManager : MonoBehaviour
         coins2.text = PlayerPrefs.GetInt("Coins").ToString();
 
 
-        // Each gun's "Zoom" starts at 3n, so these values are two upgrades past the start. Only
-        // the first check ignores which gun is selected, and it hides the upgrade button for every
-        // gun.
-        if (PlayerPrefs.GetInt("Zoom" + 0) == 2)
+        // Each gun's "Zoom" starts at 3n, so these values are two upgrades past the start. Each
+        // check hides the upgrade button only while that gun is the selected one.
+        if (PlayerPrefs.GetInt("Zoom" + 0) == 2 && PlayerPrefs.GetInt("_vehicleSelected") == 0)
         {
             upBtn.SetActive(false);
         }
-        else if (PlayerPrefs.GetInt("Zoom" + 1) == 5 && PlayerPrefs.GetInt("unlock" + PlayerPrefs.GetInt("_vehicleSelected")) == 1)
+        else if (PlayerPrefs.GetInt("Zoom" + 1) == 5 && PlayerPrefs.GetInt("_vehicleSelected") == 1)
         {
             upBtn.SetActive(false);
         }
-        else if (PlayerPrefs.GetInt("Zoom" + 2) == 8 && PlayerPrefs.GetInt("unlock" + PlayerPrefs.GetInt("_vehicleSelected")) == 2)
+        else if (PlayerPrefs.GetInt("Zoom" + 2) == 8 && PlayerPrefs.GetInt("_vehicleSelected") == 2)
         {
             upBtn.SetActive(false);
         }
-        else if (PlayerPrefs.GetInt("Zoom" + 3) == 11 && PlayerPrefs.GetInt("unlock" + PlayerPrefs.GetInt("_vehicleSelected")) == 3)
+        else if (PlayerPrefs.GetInt("Zoom" + 3) == 11 && PlayerPrefs.GetInt("_vehicleSelected") == 3)
         {
             upBtn.SetActive(false);
         }
-        else if (PlayerPrefs.GetInt("Zoom" + 4) == 14 && PlayerPrefs.GetInt("unlock" + PlayerPrefs.GetInt("_vehicleSelected")) == 4)
+        else if (PlayerPrefs.GetInt("Zoom" + 4) == 14 && PlayerPrefs.GetInt("_vehicleSelected") == 4)
         {
             upBtn.SetActive(false);
         }
@@ -543,7 +542,7 @@ public class UIManager : MonoBehaviour
     {
         AudioManager.SharedInstance.PlayButtonClickedSound();
 
-        RateUs.SharedInstance.ShowRateUs(forceShow: true);
+        RateUs.SharedInstance.ShowRateUs(showForced: true);
     }
 
     public void OnMainMenuLikeUsClicked()
@@ -652,6 +651,7 @@ public class UIManager : MonoBehaviour
         gamePausedMenu.SetActive(false);
         levelClearMenu.SetActive(false);
         gameOverMenu.SetActive(false);
+        OnLevelsButtonClicked(PlayerPrefs.GetInt("LevelNo"));
     }
 
     public void OnMainMenuClicked()

@@ -83,6 +83,20 @@ namespace IAP
             else {
                 Debug.Log("Android Product Identifiers couldn't be found.");
             }
+
+            //// Handles iOS In App Services
+            if (iOSProductIDs != null && iOSProductIDs.Count > 0)
+            {
+                for (int i = 0; i < iOSProductIDs.Count; i++)
+                {
+                    Singleton<PaymentManager>.Instance.AddProductId(iOSProductIDs[i]);
+                }
+                //// add event listeners
+                PaymentManager.OnStoreKitInitComplete += OnStoreKitInitCompleteHandler;
+                PaymentManager.OnTransactionComplete += OnAppleTransactionComplete;
+
+                Singleton<PaymentManager>.Instance.LoadStore();
+            }
         }
 
         public bool IsInAppInitialized()

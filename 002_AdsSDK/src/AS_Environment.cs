@@ -1,0 +1,6 @@
+/// <summary>
+/// The environment type that AS_SniperKit.Environment refers to.
+/// </summary>
+public class AS_Environment
+{
+}

@@ -264,14 +264,11 @@ namespace UnityEngine
         /// <summary>Sends Awake, OnEnable and OnDisable to what the object's subtree became.</summary>
         internal static void Refresh(GameObject go)
         {
-            if (building > 0 || go.destroyed && !all.Contains(go)) return;
-            bool active = go.activeInHierarchy;
+            if (building > 0) return;
             foreach (var c in go.components.ToList())
             {
-                if (go.destroyed && active) return;
-                if (active && !c.awoken) { c.awoken = true; Send(c, "Awake"); }
-                if (go.destroyed && active) return;
-                bool on = active && c.Enabled;
+                if (go.activeInHierarchy && !c.awoken) { c.awoken = true; Send(c, "Awake"); }
+                bool on = go.activeInHierarchy && c.Enabled;
                 if (on == c.on) continue;
                 c.on = on;
                 Send(c, on ? "OnEnable" : "OnDisable");

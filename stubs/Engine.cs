@@ -123,7 +123,7 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentTransform;
         public Vector3 localPosition { get; set; }
-        public Quaternion localRotation { get; set; } = Quaternion.identity;
+        internal Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
@@ -190,7 +190,7 @@ namespace UnityEngine
     /// <summary>The host's side of the engine: scenes, frames, a reset, and the record of errors.</summary>
     public static class EngineHost
     {
-        public const float FrameSeconds = 1f / 60;
+        const float FrameSeconds = 1f / 60;
         internal static readonly List<GameObject> all = new List<GameObject>();
         internal static readonly List<(MonoBehaviour target, string method, float time)> invokes = new List<(MonoBehaviour, string, float)>();
         internal static readonly List<(GameObject target, float time)> destroys = new List<(GameObject, float)>();
@@ -307,15 +307,7 @@ namespace UnityEngine
                 {
                     foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        object value = field.GetValue(c);
-                        if (value is Object o && map.TryGetValue(o, out var mapped)) field.SetValue(c, mapped);
-                        else if (value is Object[] array && array.Any(e => e != null && map.ContainsKey(e)))
-                        {
-                            var remapped = (Object[])array.Clone();
-                            for (int i = 0; i < remapped.Length; i++)
-                                if (remapped[i] != null && map.TryGetValue(remapped[i], out var m)) remapped[i] = m;
-                            field.SetValue(c, remapped);
-                        }
+                        if (field.GetValue(c) is Object o && map.TryGetValue(o, out var mapped)) field.SetValue(c, mapped);
                     }
                 }
             }

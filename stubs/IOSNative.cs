@@ -56,7 +56,7 @@ namespace SA.IOSNative.StoreKit
             Singleton<PaymentManager>.Reset();
         }
 
-        /// <summary>For tests only: the store will answer this product paid.</summary>
+        /// <summary>For tests only: a restore will return this product.</summary>
         public void MarkPaid(string productId) => paid.Add(productId);
 
         public void AddProductId(string productId) => products.Add(productId);
@@ -65,13 +65,12 @@ namespace SA.IOSNative.StoreKit
 
         public void BuyProduct(string productId)
         {
-            bool isPaid = paid.Contains(productId);
-            Debug.Log("store: purchase " + productId + (isPaid ? " paid" : " unpaid"));
+            Debug.Log("store: purchase " + productId + " unpaid");
             OnTransactionComplete?.Invoke(new PurchaseResult
             {
                 ProductIdentifier = productId,
-                State = isPaid ? PurchaseState.Purchased : PurchaseState.Failed,
-                Error = isPaid ? null : new Common.Models.Error { Code = 2, Message = "Payment not made" }
+                State = PurchaseState.Failed,
+                Error = new Common.Models.Error { Code = 2, Message = "Payment not made" }
             });
         }
 

@@ -182,7 +182,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static RuntimePlatform platform => RuntimePlatform.Android;
+        public static RuntimePlatform platform => EngineHost.Platform;
         public static bool isEditor => false;
         public static void Quit() => EngineHost.QuitRequested = true;
     }
@@ -202,6 +202,8 @@ namespace UnityEngine
         /// <summary>Exceptions thrown by the scripts' messages and clicks, printed and kept.</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
         public static bool QuitRequested { get; internal set; }
+        /// <summary>The device the game runs on; Android unless a test sets another.</summary>
+        public static RuntimePlatform Platform { get; set; }
         public static IEnumerable<GameObject> Roots => all.Where(g => g.transform.parent == null).ToList();
 
         public static void RegisterScene(string name, Action build) => scenes[name] = build;
@@ -216,6 +218,7 @@ namespace UnityEngine
             Exceptions.Clear();
             pendingScene = null;
             QuitRequested = false;
+            Platform = RuntimePlatform.Android;
             Time.timeScale = 1;
             Stores.Reset();
         }

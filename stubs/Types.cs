@@ -71,6 +71,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Ceil(float f) => (float)Math.Ceiling(f);
+        public static float Max(float a, float b) => Math.Max(a, b);
     }
 
     public static class Random

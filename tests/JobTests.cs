@@ -58,6 +58,12 @@ public class JobTests : GameTest
         Assert.Equal(2, Pref("_vehicleSelected"));
         Assert.True(Shown("Gun Model 3") && !Shown("Gun Model 5"));
         Assert.Equal(7f / 14, UI.curZoom.fillAmount, 3);
+
+        Click("Back");
+        new GameObject("Late Selection").AddComponent<VehicleSelection>();
+        Click("Play");
+        EngineHost.Run(0.3f);
+        Assert.True(Shown("Gun Model 3") && !Shown("Gun Model 1"));
     }
 
     [Fact]
@@ -87,6 +93,10 @@ public class JobTests : GameTest
         Click("Next", "Upgrade");
         Assert.Equal((3, 50), (Pref("Zoom1"), Pref("Coins")));
         Assert.True(Shown("Earn Cash"));
+        PlayerPrefs.SetInt("unlock2", 1);
+        PlayerPrefs.SetInt("Zoom2", 8);
+        Click("Close", "Next");
+        Assert.True(!Shown("Upgrade") && Shown("Play"));
     }
 
     [Fact]
@@ -283,6 +293,11 @@ public class JobTests : GameTest
         Assert.Contains("sound: gameCompleteSound", Said);
         UI.ShowGameClear();
         Assert.Equal(100, Pref("Coins"));
+
+        PlayerPrefs.SetInt("LevelNo", 14);
+        Click("Play Next");
+        UI.ShowGameClear();
+        Assert.Equal(2, Said.Split('\n').Count(line => line == "ad: full-screen ad shown"));
     }
 
     [Fact]
@@ -304,11 +319,13 @@ public class JobTests : GameTest
 
         Click("Pause", "Main Menu");
         Assert.True(Shown("Main Panel") && !Shown("HUD") && !Shown("Pause Menu"));
+        Assert.Equal(1, Time.timeScale);
 
         Click("Play", "Play", "1");
         UI.ShowGameClear();
         Click("Play Next");
         Assert.True(Shown("Gun Selection") && !Shown("Level Clear Menu") && !Shown("HUD"));
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -354,7 +371,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void The_player_looks_at_the_target_and_platform_buttons_follow_android()
+    public void The_player_looks_at_the_target_and_platform_buttons_follow_their_platform()
     {
         Click("Play", "Play", "1");
         var player = GameObject.FindWithTag("Player").transform;
@@ -371,5 +388,9 @@ public class JobTests : GameTest
         restore.SetActive(false);
         restore.SetActive(true);
         Assert.False(restore.activeSelf);
+        EngineHost.Platform = RuntimePlatform.IPhonePlayer;
+        restore.SetActive(false);
+        restore.SetActive(true);
+        Assert.True(restore.activeSelf);
     }
 }

@@ -11,7 +11,7 @@ public class ZN_ZombieBasicBehavior : MonoBehaviour
 	public BoxCollider myBoxCollider;
 	public GameObject blood;
 	public int HP = 3;
-	public int HPCD;
+	public float HPCD;
 	public bool check;
 	public GameObject Zombie;
 	public GameObject[] createThis;
@@ -24,7 +24,7 @@ public class ZN_ZombieBasicBehavior : MonoBehaviour
 		// Picks a model index from createThis. With 4 models and value 0.6, Ceil(2.4) = 3, minus 1
 		// gives index 2.
 		rndNr = Mathf.Ceil(UnityEngine.Random.value * createThis.Length);
-		rndNr -= 1;
+		rndNr = Mathf.Max(rndNr - 1, 0);
 		if (!check)
 		{
 			Zombie = (GameObject)UnityEngine.Object.Instantiate(createThis[(int)rndNr], base.transform.position, base.transform.rotation);
@@ -37,7 +37,7 @@ public class ZN_ZombieBasicBehavior : MonoBehaviour
 	{
 		if (HPCD > 0)
 		{
-			HPCD = (int)(HPCD - Time.deltaTime);
+			HPCD -= Time.deltaTime;
 		}
 		// The timer restarts at 1.5–2.5 s. Some branches below then override it with a shorter
 		// delay.

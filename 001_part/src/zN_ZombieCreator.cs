@@ -22,7 +22,7 @@ public class ZN_ZombieCreator : MonoBehaviour
 		if (CD < 0)
 		{
 			rndNr = Mathf.Ceil(UnityEngine.Random.value * positions.Length);
-			rndNr -= 1;
+			rndNr = Mathf.Max(rndNr - 1, 0);
 			// The new zombie takes the position and rotation of a randomly chosen spawn point.
 			Zombie = (GameObject)UnityEngine.Object.Instantiate(createThis[0], new Vector3(positions[(int)rndNr].transform.position.x, positions[(int)rndNr].transform.position.y, positions[(int)rndNr].transform.position.z), positions[(int)rndNr].transform.rotation);
 			Zombie.transform.parent = base.transform;

@@ -503,12 +503,14 @@ public class UIManager : MonoBehaviour
             gamePlayScreen.SetActive(false);
             levelClearMenu.SetActive(true);
             CrossPromoManager.SharedInstance.LoadBannerAd(levelClearBanner);
-            // This unlocks the next level. Clearing the last level writes LevelNo + 1, which needs
-            // a matching LevelButtons entry or it throws.
+            // This unlocks the next level. The last level has no next button to open.
             PlayerPrefs.SetInt("level" + (PlayerPrefs.GetInt("LevelNo") + 1), 1);
 
-            LevelButtons[PlayerPrefs.GetInt("LevelNo") + 1].GetComponent<Button>().interactable = true;
-            LevelButtons[PlayerPrefs.GetInt("LevelNo") + 1].transform.GetChild(1).gameObject.SetActive(false);
+            if (PlayerPrefs.GetInt("LevelNo") + 1 < LevelButtons.Length)
+            {
+                LevelButtons[PlayerPrefs.GetInt("LevelNo") + 1].GetComponent<Button>().interactable = true;
+                LevelButtons[PlayerPrefs.GetInt("LevelNo") + 1].transform.GetChild(1).gameObject.SetActive(false);
+            }
             AdsManager.SharedInstance.ShowAds();
         }
     }
@@ -658,6 +660,7 @@ public class UIManager : MonoBehaviour
     {
         AudioManager.SharedInstance.PlayButtonClickedSound();
         paused = false;
+        Time.timeScale = 1;
         ShowLoadingPanel();
         // The panel changes below run on this surviving object and apply after the reload. The
         // loading panel is hidden one second later.
@@ -684,6 +687,7 @@ public class UIManager : MonoBehaviour
     {
         AudioManager.SharedInstance.PlayButtonClickedSound();
         paused = false;
+        Time.timeScale = 1;
         ShowLoadingPanel();
         SceneManager.LoadScene("UI_Scene");
         gamePausedMenu.SetActive(false);

@@ -43,7 +43,7 @@ public class VehicleSelection : MonoBehaviour
 	{
 		ShowSelectedVehicle();
 
-		if(vehicles[0]!=null)
+		if(vehicles!=null && vehicles[0]!=null)
 			vehicles[0].transform.parent.gameObject.SetActive(true);
 	}
 
@@ -54,7 +54,7 @@ public class VehicleSelection : MonoBehaviour
 	{
 		ShowSelectedVehicle();
 
-		if(vehicles[0]!=null)
+		if(vehicles!=null && vehicles[0]!=null)
 			vehicles[0].transform.parent.gameObject.SetActive(false);
 	}
 
@@ -142,11 +142,11 @@ public class VehicleSelection : MonoBehaviour
 	{
 		// This catches references that went missing, for example after a scene reload. If the
 		// lookup still fails, it retries once after 0.25s.
-		if(vehicles[0] == null){
+		if(vehicles == null || vehicles[0] == null){
 			InitVehicleReferences();
 		}
 		
-		if(vehicles[0] == null){
+		if(vehicles == null || vehicles[0] == null){
 			Invoke("ShowWithDelay",0.25F);
 			return;
 		}
@@ -164,8 +164,10 @@ public class VehicleSelection : MonoBehaviour
 	}
 
 	void ShowWithDelay(){
-		// This retry does not check for null, so it throws if the repository is still missing.
+		// This retry gives up if the repository is still missing.
 		InitVehicleReferences();
+		if(vehicles == null || vehicles[0] == null)
+			return;
 
 		for(int i=0;i<vehicles.Length;i++)
 		{

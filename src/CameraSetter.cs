@@ -5,7 +5,7 @@ public class CameraSetter : MonoBehaviour {
 	void OnEnable()
 	{
 		// Runs on every enable, so the menu canvas follows whichever camera turns on.
-		GameObject.Find("UI-Canvas").GetComponent<UnityEngine.Canvas>().worldCamera = this.GetComponent<Camera>();
+		GameObject.Find("UI-Canvas").GetComponent<Canvas>().worldCamera = this.GetComponent<Camera>();
 
         if (UIManager.SharedInstance != null)
         {

@@ -86,7 +86,7 @@ public class GamePlayManager : MonoBehaviour {
             Time.timeScale = 1;
         }
         // The fill is restZombies over the level maximum, so 3 of 10 fills 0.3.
-        health.fillAmount = (float)ZombieAI.restZombies / (float)GameObject.FindWithTag("CurrentLevel").GetComponent<LevelBaseEnemies>().maxRestZombies;
+        health.fillAmount = (float)ZombieAI.restZombies / GameObject.FindWithTag("CurrentLevel").GetComponent<LevelBaseEnemies>().maxRestZombies;
         countDown.text = "Zombies To Kill " + ZombieAI.totalZombiesToKill.ToString() + " / " + GameObject.FindWithTag("CurrentLevel").GetComponent<LevelBaseEnemies>().maxZombiesToKill;
     }
 }

@@ -9,7 +9,7 @@ class LocalNotificationModel
     public string message;
     public int timeDelayInSeconds;
 
-    [HeaderAttribute("Customize Local Notification")]
+    [Header("Customize Local Notification")]
     public bool useCustomParams;
     public LocalNotificationSettings customParams;
 }

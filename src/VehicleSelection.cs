@@ -124,7 +124,7 @@ public class VehicleSelection : MonoBehaviour
 			vehicles=new GameObject[trans.childCount];
 			for(int i=0;i<vehicles.Length;i++)
 			{
-				vehicles[i]=trans.transform.GetChild(i).gameObject;
+				vehicles[i]=trans.GetChild(i).gameObject;
 			}
 		}	
 	}

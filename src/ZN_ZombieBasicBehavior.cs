@@ -27,8 +27,8 @@ public class ZN_ZombieBasicBehavior : MonoBehaviour
 		rndNr = Mathf.Max(rndNr - 1, 0);
 		if (!check)
 		{
-			Zombie = (GameObject)UnityEngine.Object.Instantiate(createThis[(int)rndNr], base.transform.position, base.transform.rotation);
-			Zombie.transform.parent = base.transform;
+			Zombie = Instantiate(createThis[(int)rndNr], transform.position, transform.rotation);
+			Zombie.transform.parent = transform;
 			check = true;
 		}
 	}
@@ -177,8 +177,8 @@ public class ZN_ZombieBasicBehavior : MonoBehaviour
 			if (zombieState == 7)
 			{
 				newZombieState = 7;
-				myBoxCollider.size = new Vector3((float)0, (float)0, (float)0);
-				UnityEngine.Object.Destroy(base.gameObject, 1.3f);
+				myBoxCollider.size = new Vector3(0, 0, 0);
+				Destroy(gameObject, 1.3f);
 				stateChangerCD = 10;
 			}
 			if (zombieState == 8)
@@ -209,7 +209,7 @@ public class ZN_ZombieBasicBehavior : MonoBehaviour
 		if (zombieState == 1)
 		{
 			// Moves forward along local z at 1 unit per second. Running uses 3.
-			base.transform.Translate((float)0, (float)0, (float)1 * Time.deltaTime);
+			transform.Translate(0, 0, 1 * Time.deltaTime);
 			if (!Zombie.GetComponent<Animation>().IsPlaying("shamble"))
 			{
 				Zombie.GetComponent<Animation>().CrossFade("shamble", 0.3f);
@@ -217,7 +217,7 @@ public class ZN_ZombieBasicBehavior : MonoBehaviour
 		}
 		if (zombieState == 2)
 		{
-			base.transform.Translate((float)0, (float)0, (float)1 * Time.deltaTime);
+			transform.Translate(0, 0, 1 * Time.deltaTime);
 			if (!Zombie.GetComponent<Animation>().IsPlaying("walk"))
 			{
 				Zombie.GetComponent<Animation>().CrossFade("walk", 0.3f);
@@ -233,7 +233,7 @@ public class ZN_ZombieBasicBehavior : MonoBehaviour
 		}
 		if (zombieState == 5)
 		{
-			base.transform.Translate((float)0, (float)0, (float)1 * Time.deltaTime);
+			transform.Translate(0, 0, 1 * Time.deltaTime);
 			if (!Zombie.GetComponent<Animation>().IsPlaying("crawl"))
 			{
 				Zombie.GetComponent<Animation>().CrossFade("crawl", 0.1f);
@@ -265,7 +265,7 @@ public class ZN_ZombieBasicBehavior : MonoBehaviour
 		}
 		if (zombieState == 12)
 		{
-			base.transform.Translate((float)0, (float)0, (float)3 * Time.deltaTime);
+			transform.Translate(0, 0, 3 * Time.deltaTime);
 			if (!Zombie.GetComponent<Animation>().IsPlaying("run"))
 			{
 				Zombie.GetComponent<Animation>().CrossFade("run", 0.3f);
@@ -279,7 +279,7 @@ public class ZN_ZombieBasicBehavior : MonoBehaviour
 		// makes the next frame choose attack 10 or 11.
 		if (other.tag == "barrier" && zombieState != 10)
 		{
-			Debug.Log((object)"Barrier found");
+			Debug.Log("Barrier found");
 			zombieState = 10;
 			stateChangerCD = 0.01f;
 		}

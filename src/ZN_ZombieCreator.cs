@@ -24,8 +24,8 @@ public class ZN_ZombieCreator : MonoBehaviour
 			rndNr = Mathf.Ceil(UnityEngine.Random.value * positions.Length);
 			rndNr = Mathf.Max(rndNr - 1, 0);
 			// The new zombie takes the position and rotation of a randomly chosen spawn point.
-			Zombie = (GameObject)UnityEngine.Object.Instantiate(createThis[0], new Vector3(positions[(int)rndNr].transform.position.x, positions[(int)rndNr].transform.position.y, positions[(int)rndNr].transform.position.z), positions[(int)rndNr].transform.rotation);
-			Zombie.transform.parent = base.transform;
+			Zombie = Instantiate(createThis[0], positions[(int)rndNr].transform.position, positions[(int)rndNr].transform.rotation);
+			Zombie.transform.parent = transform;
 			CD = 3;
 		}
 	}

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's objects, messages, frames, physics triggers and scene loading.
 // Not the engine: only the members that the game's scripts and the example call, doing what the
-// game's jobs rest on. EngineHost is for the host (the example and the tests), not engine API.
+// game's scripts rest on. EngineHost is for the host (the example and the tests), not engine API.
 using System;
 using System.Collections.Generic;
 using System.Linq;

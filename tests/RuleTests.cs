@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules that the zombie jobs rest on.</summary>
+/// <summary>The zombie rules that the gameplay rests on.</summary>
 public class RuleTests : GameTest
 {
     [Fact]

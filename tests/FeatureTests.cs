@@ -7,8 +7,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of JOBS.md, through the example's scenes and clicks.</summary>
-public class JobTests : GameTest
+/// <summary>One test a feature of the game, through the example's scenes and clicks.</summary>
+public class FeatureTests : GameTest
 {
     [Fact]
     public void Launch_sets_first_values_once_and_shows_the_main_menu()
